@@ -1,0 +1,13 @@
+using Jalronor.PeerReview.Assignment.Domain.Model;
+
+namespace Jalronor.Peerreview.MyAssignment.Infrastructure.Interface
+{
+    public interface interface1
+    {
+        ManuscriptDto GetManuscriptData(string manuscriptId, int UserId);
+        bool AddmanulScriptDetails(DummyAPIDto dtoDetails);
+        bool AddManualscriptAuhtor(DtoAuthors Authors, string ManualscriptId, int UserId);
+        bool AddManualscriptReview(DToManualscriptReviewDeatils review, string ManualscriptId, int UserId);
+        bool AddDummyAttachments(DToManualscriptAttachmentDeatils Attach, string ManualscriptId, int UserId);
+    }
+}

@@ -1,0 +1,15 @@
+using Jalronor.PeerReview.Assignment.Domain.Model;
+using System.Collections.Generic;
+
+namespace Jalronor.Peerreview.MyAssignment.Applications.Interface
+{
+    public interface ICoReviewerServices
+    {
+        List<CoReviewerDTO> GetCoReviewer();
+        bool InsertCoReviewer(List<CoReviewerDTO> list);
+        List<dtoCoreviewerList> GetCoReviewerList(int UserId);
+        List<dtoCoreviewerList> GetCoReviewerListByManuscriptId(int UserId, string ManuscriptId);
+
+        ReviewerDashboardDto GetHistory(int userId);
+    }
+}

@@ -1,0 +1,11 @@
+using Jalronor.PeerReview.Assignment.Domain.Model;
+
+namespace Jalronor.Peerreview.MyAssignment.Applications.Interface
+{
+    public interface IDemoService
+    {
+        bool AddmanulScriptDetails(DummyAPIDto dtoDetails);
+
+        ManuscriptDto GetManuscriptData(string manuscriptId,int UserId);
+    }
+}

@@ -1,0 +1,27 @@
+using Jalronor.Peerreview.MyAssignment.Applications.Interface;
+using Jalronor.Peerreview.MyAssignment.Infrastructure.Interface;
+using Jalronor.PeerReview.Assignment.Domain.Model;
+
+namespace Jalronor.Peerreview.MyAssignment.Applications.Service
+{
+    public class Services : IDemoService
+    {
+        public readonly interface1 _demo;
+
+        public Services(interface1 demo) 
+        {
+            _demo = demo;
+        }
+
+        public  bool AddmanulScriptDetails(DummyAPIDto dtoDetails)
+        {
+           return _demo.AddmanulScriptDetails(dtoDetails);
+
+        }
+
+        public ManuscriptDto GetManuscriptData(string manuscriptId,int UserId)
+        {
+            return _demo.GetManuscriptData(manuscriptId,UserId);
+        }
+    }
+}
