@@ -1,0 +1,196 @@
+// Stand-in for SQL Server: no SQL Server runs on these machines, so this gives the few Microsoft.Data.SqlClient
+// members that the repositories call and hands storage and SQL on to SQLite (Microsoft.Data.Sqlite).
+// A stored procedure is the file DataBase/{name}.sql beside the program; the database file named by the
+// connection string's Data Source is made from DataBase/Tables.sql when it is missing.
+using System.Data;
+using Microsoft.Data.Sqlite;
+
+namespace Microsoft.Data.SqlClient
+{
+    public class SqlException : Exception
+    {
+        internal SqlException(string message, Exception inner = null) : base(message, inner) { }
+    }
+
+    public class SqlConnection : IDisposable
+    {
+        private static readonly object CreateLock = new object();
+        internal readonly SqliteConnection Inner;
+
+        public SqlConnection(string connectionString)
+        {
+            Inner = new SqliteConnection(connectionString);
+        }
+
+        internal static string DataBaseFile(string name) => Path.Combine(AppContext.BaseDirectory, "DataBase", name + ".sql");
+
+        public void Open()
+        {
+            string file = new SqliteConnectionStringBuilder(Inner.ConnectionString).DataSource;
+            lock (CreateLock)
+            {
+                bool missing = !File.Exists(file);
+                if (missing)
+                    Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(file)));
+                Inner.Open();
+                if (missing)
+                {
+                    using var create = Inner.CreateCommand();
+                    create.CommandText = File.ReadAllText(DataBaseFile("Tables"));
+                    create.ExecuteNonQuery();
+                }
+            }
+        }
+
+        public Task OpenAsync()
+        {
+            Open();
+            return Task.CompletedTask;
+        }
+
+        public void Dispose() => Inner.Dispose();
+    }
+
+    public class SqlParameter
+    {
+        public SqlParameter(string parameterName, object value)
+        {
+            ParameterName = parameterName;
+            Value = value;
+        }
+
+        public SqlParameter(string parameterName, SqlDbType dbType, int size = 0) : this(parameterName, null) { }
+
+        public string ParameterName { get; }
+        public object Value { get; set; }
+        public ParameterDirection Direction { get; set; } = ParameterDirection.Input;
+    }
+
+    public class SqlParameterCollection : List<SqlParameter>
+    {
+        public new SqlParameter Add(SqlParameter parameter)
+        {
+            base.Add(parameter);
+            return parameter;
+        }
+
+        public SqlParameter AddWithValue(string parameterName, object value) => Add(new SqlParameter(parameterName, value));
+    }
+
+    public class SqlCommand : IDisposable
+    {
+        public SqlCommand(string commandText, SqlConnection connection = null)
+        {
+            CommandText = commandText;
+            Connection = connection;
+        }
+
+        public string CommandText { get; set; }
+        public SqlConnection Connection { get; set; }
+        public CommandType CommandType { get; set; } = CommandType.Text;
+        public SqlParameterCollection Parameters { get; } = new SqlParameterCollection();
+
+        public SqlDataReader ExecuteReader()
+        {
+            string text = CommandText;
+            if (CommandType == CommandType.StoredProcedure)
+            {
+                string file = SqlConnection.DataBaseFile(CommandText.Trim());
+                if (!File.Exists(file))
+                    throw new SqlException($"Could not find stored procedure '{CommandText.Trim()}'.");
+                text = File.ReadAllText(file);
+            }
+            var command = Connection.Inner.CreateCommand();
+            command.CommandText = text;
+            foreach (var p in Parameters.Where(p => p.Direction != ParameterDirection.Output))
+                command.Parameters.AddWithValue(p.ParameterName, p.Value ?? DBNull.Value);
+            try
+            {
+                return new SqlDataReader(command.ExecuteReader());
+            }
+            catch (SqliteException e)
+            {
+                throw new SqlException(e.Message, e);
+            }
+        }
+
+        /// <summary>Runs the command to its end; an Output parameter takes the column of its name in the last row returned.</summary>
+        public int ExecuteNonQuery()
+        {
+            var outputs = Parameters.Where(p => p.Direction == ParameterDirection.Output).ToList();
+            using var reader = ExecuteReader();
+            do
+            {
+                while (reader.Read())
+                    foreach (var p in outputs)
+                        for (int i = 0; i < reader.Inner.FieldCount; i++)
+                            if (string.Equals(reader.Inner.GetName(i), p.ParameterName.TrimStart('@'), StringComparison.OrdinalIgnoreCase))
+                                p.Value = reader.Inner.GetValue(i) is long n ? (int)n : reader.Inner.GetValue(i);
+            } while (reader.Inner.NextResult());
+            return reader.Inner.RecordsAffected;
+        }
+
+        public Task<int> ExecuteNonQueryAsync() => Task.FromResult(ExecuteNonQuery());
+
+        public void Dispose() { }
+    }
+
+    public class SqlDataReader : IDisposable
+    {
+        internal readonly SqliteDataReader Inner;
+
+        internal SqlDataReader(SqliteDataReader inner)
+        {
+            Inner = inner;
+        }
+
+        public object this[string name] => Inner[name];
+
+        public bool Read()
+        {
+            try
+            {
+                return Inner.Read();
+            }
+            catch (SqliteException e)
+            {
+                throw new SqlException(e.Message, e);
+            }
+        }
+
+        public void Dispose() => Inner.Dispose();
+    }
+
+    public class SqlDataAdapter : IDisposable
+    {
+        private readonly SqlCommand command;
+
+        public SqlDataAdapter(SqlCommand selectCommand)
+        {
+            command = selectCommand;
+        }
+
+        /// <summary>Fills one DataTable per result set, opening the connection when it is closed.</summary>
+        public int Fill(DataSet dataSet)
+        {
+            if (command.Connection.Inner.State != ConnectionState.Open)
+                command.Connection.Open();
+            using var reader = command.ExecuteReader().Inner;
+            do
+            {
+                var table = dataSet.Tables.Add();
+                for (int i = 0; i < reader.FieldCount; i++)
+                    table.Columns.Add(reader.GetName(i), typeof(object));
+                while (reader.Read())
+                {
+                    var values = new object[reader.FieldCount];
+                    reader.GetValues(values);
+                    table.Rows.Add(values);
+                }
+            } while (reader.NextResult());
+            return dataSet.Tables.Count;
+        }
+
+        public void Dispose() { }
+    }
+}
