@@ -38,3 +38,25 @@ CREATE TABLE Invitations (
     ReviewType       TEXT,
     NotificationSent INTEGER NOT NULL DEFAULT 0
 );
+
+CREATE TABLE SuggestedColleagues (
+    Id           INTEGER PRIMARY KEY AUTOINCREMENT,
+    UserId       INTEGER NOT NULL,
+    UserEmail    TEXT,
+    FirstName    TEXT,
+    LastName     TEXT,
+    Email        TEXT,
+    MobileNumber TEXT,
+    degree       TEXT,
+    Institution  TEXT,
+    Expertise    TEXT,
+    Keywords     TEXT,
+    Description  TEXT
+);
+
+CREATE TABLE CalendarUnavailableDates (
+    Id               INTEGER PRIMARY KEY AUTOINCREMENT,
+    UserId           INTEGER NOT NULL,
+    UserEmail        TEXT,
+    UnavailableDates TEXT
+);

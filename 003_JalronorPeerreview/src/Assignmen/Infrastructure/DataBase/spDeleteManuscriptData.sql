@@ -1,0 +1,1 @@
+DELETE FROM Invitations WHERE ManuscriptId = @ManuscriptId AND UserId = @userId;

@@ -1,0 +1,3 @@
+SELECT UserId, UserEmail, UnavailableDates
+FROM CalendarUnavailableDates
+WHERE UserId = @UserId AND UserEmail = @EmailId;

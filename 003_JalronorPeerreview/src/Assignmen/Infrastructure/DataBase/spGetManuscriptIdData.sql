@@ -1,0 +1,5 @@
+SELECT ManuscriptId
+FROM Invitations
+WHERE UserId = @UserId
+GROUP BY ManuscriptId
+ORDER BY MIN(Id);

@@ -1,0 +1,2 @@
+INSERT INTO SuggestedColleagues (UserId, UserEmail, FirstName, LastName, Email, MobileNumber, degree, Institution, Expertise, Keywords, Description)
+VALUES (@UserId, @UserEmail, @FirstName, @LastName, @Email, @MobileNumber, @degree, @Institution, @Expertise, @Keywords, @Description);
