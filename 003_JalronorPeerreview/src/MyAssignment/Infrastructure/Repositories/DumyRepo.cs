@@ -134,6 +134,7 @@ namespace Jalronor.Peerreview.MyAssignment.Infrastructure.Repositories
                     cmd.Parameters.AddWithValue("@Size", Attach.Size);
                     cmd.Parameters.AddWithValue("@Name", Attach.Name);
                     cmd.Parameters.AddWithValue("@Field",Attach.field);
+                    cmd.Parameters.AddWithValue("@Path", Attach.path);
                     try
                     {
                         cmd.ExecuteNonQuery();
