@@ -60,3 +60,76 @@ CREATE TABLE CalendarUnavailableDates (
     UserEmail        TEXT,
     UnavailableDates TEXT
 );
+
+CREATE TABLE CoReviewers (
+    Id             INTEGER PRIMARY KEY AUTOINCREMENT,
+    UserId         INTEGER NOT NULL,
+    CRUserId       INTEGER,
+    Name           TEXT,
+    Orcid          TEXT,
+    Email          TEXT,
+    Manuscript     TEXT,
+    IsManual       INTEGER NOT NULL DEFAULT 0,
+    DueDate        TEXT,
+    InviteDate     TEXT,
+    AcceptanceDate TEXT,
+    CompletedDate  TEXT,
+    DeclineDate    TEXT,
+    Submission     TEXT,
+    Status         TEXT
+);
+
+-- A user's co-reviewers, with the title, publisher and journal of the user's invitation of that manuscript.
+CREATE VIEW CoReviewerList AS
+SELECT c.Id, c.UserId, i.Title, i.Publishername, i.Journal, c.Manuscript AS ManuaScriptId, c.Name AS name, c.IsManual,
+       c.DueDate, c.InviteDate, c.AcceptanceDate, c.CompletedDate, c.Submission, c.DeclineDate, c.Status
+FROM CoReviewers c
+LEFT JOIN Invitations i ON i.Id = (SELECT MAX(Id) FROM Invitations WHERE UserId = c.UserId AND ManuscriptId = c.Manuscript);
+
+CREATE TABLE ManuscriptDetails (
+    Id             INTEGER PRIMARY KEY AUTOINCREMENT,
+    UserId         INTEGER NOT NULL,
+    ManuscriptId   TEXT,
+    Title          TEXT,
+    Journal        TEXT,
+    DueDate        TEXT,
+    DayLeft        INTEGER,
+    Abstract       TEXT,
+    Keyword        TEXT,
+    EditorNote     TEXT,
+    SpecialIssue   TEXT,
+    url            TEXT,
+    PublisherName  TEXT,
+    InviteDate     TEXT,
+    EditorName     TEXT,
+    Type           TEXT,
+    SubmissionType TEXT
+);
+
+CREATE TABLE ManuscriptAuthors (
+    Id           INTEGER PRIMARY KEY AUTOINCREMENT,
+    UserId       INTEGER NOT NULL,
+    ManuscriptId TEXT,
+    Name         TEXT,
+    Affiliation  TEXT
+);
+
+CREATE TABLE ManuscriptReviews (
+    Id            INTEGER PRIMARY KEY AUTOINCREMENT,
+    UserId        INTEGER NOT NULL,
+    ManuscriptId  TEXT,
+    Invitation    TEXT,
+    Deadline      TEXT,
+    EstimatedTime TEXT
+);
+
+CREATE TABLE ManuscriptAttachments (
+    Id           INTEGER PRIMARY KEY AUTOINCREMENT,
+    UserId       INTEGER NOT NULL,
+    ManuscriptId TEXT,
+    Name         TEXT,
+    Size         TEXT,
+    Icon         TEXT,
+    Field        INTEGER,
+    Path         TEXT
+);

@@ -1,0 +1,1 @@
+SELECT * FROM CoReviewerList WHERE UserId = @UserId ORDER BY Id;

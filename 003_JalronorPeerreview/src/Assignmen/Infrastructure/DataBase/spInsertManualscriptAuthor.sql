@@ -1,0 +1,1 @@
+INSERT INTO ManuscriptAuthors (Name, UserId, ManuscriptId, Affiliation) VALUES (@Name, @UserId, @ManuasccriptId, @Affiliation);

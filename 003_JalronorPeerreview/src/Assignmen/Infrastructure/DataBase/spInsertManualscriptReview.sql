@@ -1,0 +1,1 @@
+INSERT INTO ManuscriptReviews (Invitation, Deadline, ManuscriptId, UserId, EstimatedTime) VALUES (@Invitation, @Deadline, @ManuasccriptId, @UserId, @EstimatedTime);
