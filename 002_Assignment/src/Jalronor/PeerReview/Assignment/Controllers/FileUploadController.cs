@@ -32,8 +32,8 @@ namespace Jalronor.PeerReview.Assignment.Controllers
             string[] AllFiles = Directory.GetFiles(WipFolder, "*.zip", SearchOption.TopDirectoryOnly);
             foreach (string str in AllFiles)
             {
-                System.IO.Compression.ZipFile.ExtractToDirectory(filePath, WipFolder);
-                ExtractAllzips(filePath, WipFolder);
+                System.IO.Compression.ZipFile.ExtractToDirectory(str, WipFolder);
+                System.IO.File.Delete(str);
             }
         }
 
@@ -203,6 +203,17 @@ namespace Jalronor.PeerReview.Assignment.Controllers
 
 
 
+
+        [HttpGet("downloadFile")]
+        public IActionResult DownloadFile(int userId, string manuscriptId, string fileName)
+        {
+            string filePath = Path.GetFullPath(Path.Combine(BasePath, userId.ToString(), manuscriptId, fileName));
+
+            if (!System.IO.File.Exists(filePath))
+                return NotFound("File not found.");
+
+            return PhysicalFile(filePath, "application/octet-stream", fileName);
+        }
 
         [HttpDelete("deleteFile")]
         public IActionResult DeleteFile(string fileName, int userId, string manuscriptId)
