@@ -133,3 +133,27 @@ CREATE TABLE ManuscriptAttachments (
     Field        INTEGER,
     Path         TEXT
 );
+
+CREATE TABLE UploadedFiles (
+    Id           INTEGER PRIMARY KEY AUTOINCREMENT,
+    UserId       INTEGER NOT NULL,
+    ManuscriptId TEXT NOT NULL,
+    FileNames    TEXT
+);
+
+CREATE TABLE ManuscriptFileNames (
+    Id           INTEGER PRIMARY KEY AUTOINCREMENT,
+    ManuscriptId TEXT NOT NULL,
+    FileNames    TEXT
+);
+
+-- Each upload to the UCC API; Payload holds the UCC side's result once it fills it.
+CREATE TABLE InputApiDetails (
+    Id           INTEGER PRIMARY KEY AUTOINCREMENT,
+    ReferenceNo  TEXT,
+    ManuscriptId TEXT,
+    UserId       INTEGER,
+    Status       TEXT,
+    Payload      TEXT,
+    CreatedAt    TEXT NOT NULL DEFAULT (datetime('now', 'localtime'))
+);

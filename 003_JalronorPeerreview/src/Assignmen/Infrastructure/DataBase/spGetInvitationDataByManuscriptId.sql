@@ -1,0 +1,4 @@
+SELECT *
+FROM Invitations
+WHERE Status = @status AND UserId = @UserId AND ManuscriptId = @ManuscriptId
+ORDER BY Id;

@@ -1,0 +1,1 @@
+INSERT INTO ManuscriptFileNames (ManuscriptId, FileNames) VALUES (@ManuscriptId, @FileNames);

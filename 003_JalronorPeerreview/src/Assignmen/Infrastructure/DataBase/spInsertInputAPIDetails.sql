@@ -1,0 +1,1 @@
+INSERT INTO InputApiDetails (ReferenceNo, ManuscriptId, UserId, Status) VALUES (@ReferenceNo, @ManuscriptId, @UserId, @Status);
