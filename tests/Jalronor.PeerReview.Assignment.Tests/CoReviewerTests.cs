@@ -17,8 +17,11 @@ namespace Jalronor.PeerReview.Assignment.Tests
         {
             string tag = ApiFactory.NewUserId().ToString();
             foreach (var last in new[] { "Free", "Busy" })
-                await client.PostAsJsonAsync("api/Invitation/InsertSuggestCollegue", new suggestcollegue
+            {
+                var suggested = await client.PostAsJsonAsync("api/Invitation/InsertSuggestCollegue", new suggestcollegue
                 { UserId = 1, FirstName = tag, LastName = last, Email = $"{last}{tag}@example.org", Institution = "Uni " + last, Keywords = "graphs,proofs" });
+                Assert.True(await suggested.Content.ReadFromJsonAsync<bool>());
+            }
             await client.PostAsJsonAsync("api/Invitation/InsertCalenderUnvailableDates", new calender
             { userId = 1, EmailId = $"Busy{tag}@example.org", UnavailableDates = $"2020-01-01,{DateTime.Today:yyyy-MM-dd}" });
 

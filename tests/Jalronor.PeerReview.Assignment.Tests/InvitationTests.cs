@@ -66,13 +66,6 @@ namespace Jalronor.PeerReview.Assignment.Tests
         }
 
         [Fact]
-        public async Task InsertSuggestCollegueAnswersTrue()
-        {
-            var response = await client.PostAsJsonAsync("api/Invitation/InsertSuggestCollegue", new suggestcollegue { UserId = ApiFactory.NewUserId(), FirstName = "Ada", Email = "ada@example.org" });
-            Assert.True(await response.Content.ReadFromJsonAsync<bool>());
-        }
-
-        [Fact]
         public async Task GetNumberOfStatusCountsEachStatus()
         {
             int userId = ApiFactory.NewUserId();
