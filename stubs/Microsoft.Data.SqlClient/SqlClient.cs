@@ -53,7 +53,7 @@ namespace Microsoft.Data.SqlClient
 
     public class SqlParameter
     {
-        public SqlParameter(string parameterName, object value)
+        internal SqlParameter(string parameterName, object value)
         {
             ParameterName = parameterName;
             Value = value;
