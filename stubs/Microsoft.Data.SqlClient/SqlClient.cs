@@ -121,11 +121,14 @@ namespace Microsoft.Data.SqlClient
             using var reader = ExecuteReader();
             do
             {
+                var columns = Enumerable.Range(0, reader.Inner.FieldCount).Select(reader.Inner.GetName).ToList();
+                var returned = outputs.Where(p => columns.Contains(p.ParameterName.TrimStart('@'), StringComparer.OrdinalIgnoreCase)).ToList();
                 while (reader.Read())
-                    foreach (var p in outputs)
-                        for (int i = 0; i < reader.Inner.FieldCount; i++)
-                            if (string.Equals(reader.Inner.GetName(i), p.ParameterName.TrimStart('@'), StringComparison.OrdinalIgnoreCase))
-                                p.Value = reader.Inner.GetValue(i) is long n ? (int)n : reader.Inner.GetValue(i);
+                    foreach (var p in returned)
+                    {
+                        object value = reader[p.ParameterName.TrimStart('@')];
+                        p.Value = value is long n ? (int)n : value;
+                    }
             } while (reader.Inner.NextResult());
             return reader.Inner.RecordsAffected;
         }
