@@ -1,8 +1,10 @@
 // Stand-in for SQL Server: no SQL Server runs on these machines, so this gives the few Microsoft.Data.SqlClient
 // members that the repositories call and hands storage and SQL on to SQLite (Microsoft.Data.Sqlite).
 // A stored procedure is the file DataBase/{name}.sql beside the program; the database file named by the
-// connection string's Data Source is made from DataBase/Tables.sql when it is missing.
+// connection string's Data Source is made from DataBase/Tables.sql when it is missing. Connections opened inside
+// one TransactionScope share one SQLite connection and transaction, as SQL Server enlists them in the scope.
 using System.Data;
+using System.Transactions;
 using Microsoft.Data.Sqlite;
 
 namespace Microsoft.Data.SqlClient
@@ -15,7 +17,9 @@ namespace Microsoft.Data.SqlClient
     public class SqlConnection : IDisposable
     {
         private static readonly object CreateLock = new object();
-        internal readonly SqliteConnection Inner;
+        private static readonly Dictionary<string, SharedTransaction> Enlisted = new Dictionary<string, SharedTransaction>();
+        internal SqliteConnection Inner;
+        internal SqliteTransaction Transaction;
 
         public SqlConnection(string connectionString)
         {
@@ -25,6 +29,27 @@ namespace Microsoft.Data.SqlClient
         internal static string DataBaseFile(string name) => Path.Combine(AppContext.BaseDirectory, "DataBase", name + ".sql");
 
         public void Open()
+        {
+            var ambient = System.Transactions.Transaction.Current;
+            if (ambient == null)
+                Create();
+            else
+                lock (Enlisted)
+                {
+                    string id = ambient.TransactionInformation.LocalIdentifier;
+                    if (!Enlisted.TryGetValue(id, out var shared))
+                    {
+                        Create();
+                        shared = Enlisted[id] = new SharedTransaction(id, Inner, Inner.BeginTransaction());
+                        ambient.EnlistVolatile(shared, EnlistmentOptions.None);
+                    }
+                    else
+                        Inner.Dispose();
+                    (Inner, Transaction) = (shared.Connection, shared.Transaction);
+                }
+        }
+
+        private void Create()
         {
             string file = new SqliteConnectionStringBuilder(Inner.ConnectionString).DataSource;
             lock (CreateLock)
@@ -48,7 +73,58 @@ namespace Microsoft.Data.SqlClient
             return Task.CompletedTask;
         }
 
-        public void Dispose() => Inner.Dispose();
+        public void Dispose()
+        {
+            if (Transaction == null)
+                Inner.Dispose();
+        }
+
+        /// <summary>The scope's SQLite transaction: committed when the scope completes, else rolled back.</summary>
+        private class SharedTransaction : IEnlistmentNotification
+        {
+            private readonly string id;
+            internal readonly SqliteConnection Connection;
+            internal readonly SqliteTransaction Transaction;
+
+            internal SharedTransaction(string id, SqliteConnection connection, SqliteTransaction transaction)
+            {
+                this.id = id;
+                Connection = connection;
+                Transaction = transaction;
+            }
+
+            public void Prepare(PreparingEnlistment preparing)
+            {
+                try
+                {
+                    Transaction.Commit();
+                    preparing.Prepared();
+                }
+                catch (Exception e)
+                {
+                    preparing.ForceRollback(e);
+                }
+                End();
+            }
+
+            public void Commit(Enlistment enlistment) => enlistment.Done();
+
+            public void Rollback(Enlistment enlistment)
+            {
+                End();
+                enlistment.Done();
+            }
+
+            public void InDoubt(Enlistment enlistment) => enlistment.Done();
+
+            /// <summary>Closes the shared connection, which rolls back what was not committed.</summary>
+            private void End()
+            {
+                lock (Enlisted)
+                    Enlisted.Remove(id);
+                Connection.Dispose();
+            }
+        }
     }
 
     public class SqlParameter
@@ -102,6 +178,7 @@ namespace Microsoft.Data.SqlClient
             }
             var command = Connection.Inner.CreateCommand();
             command.CommandText = text;
+            command.Transaction = Connection.Transaction;
             foreach (var p in Parameters.Where(p => p.Direction != ParameterDirection.Output))
                 command.Parameters.AddWithValue(p.ParameterName, p.Value ?? DBNull.Value);
             try
