@@ -109,5 +109,21 @@ namespace Jalronor.PeerReview.Assignment.Tests
             Assert.Equal(new[] { ("paper.pdf", "files/paper.pdf"), ("data.csv", "files/data.csv") }, manuscript.Attachments.Select(a => (a.Name, a.Path)));
             Assert.StartsWith("2027-01-10", Assert.Single(manuscript.Review).Deadline);
         }
+
+        [Fact]
+        public async Task ManuscriptThatFailsToPostLeavesNoAuthorsBehind()
+        {
+            int userId = ApiFactory.NewUserId();
+            var posted = await client.PostAsJsonAsync("api/DummyAPI/DummyAPI", new DummyAPIDto
+            {
+                UserId = userId, ManuscriptId = "MS-9", Title = "On graphs", DueDate = "next week",
+                Author = new List<DtoAuthors> { new DtoAuthors { Name = "Ann", Affiliation = "Uni A" } },
+                dtoReviewScript = new List<DToManualscriptReviewDeatils>(), dtoScriptAssignment = new List<DToManualscriptAttachmentDeatils>(),
+            });
+            Assert.False(posted.IsSuccessStatusCode);
+
+            var manuscript = await client.GetFromJsonAsync<ManuscriptDto>($"api/DummyAPI/GetManualScriptData?MaunalScripId=MS-9&UserId={userId}");
+            Assert.Empty(manuscript.Authors);
+        }
     }
 }

@@ -3,6 +3,7 @@ using Jalronor.Peerreview.MyAssignment.Infrastructure.Interface;
 using System.Data;
 using Jalronor.PeerReview.Assignmen.Infrastructure.DataBase.Configuration;
 using Microsoft.Data.SqlClient;
+using System.Transactions;
 namespace Jalronor.Peerreview.MyAssignment.Infrastructure.Repositories
 {
 
@@ -38,7 +39,7 @@ namespace Jalronor.Peerreview.MyAssignment.Infrastructure.Repositories
             }
         }
         public bool InsertCoReviewer(List<CoReviewerDTO> list) {
-          
+            using var scope = new TransactionScope();
             foreach (var item in list)
             {
                 using (var con = new SqlConnection(_connectionString))
@@ -76,6 +77,7 @@ namespace Jalronor.Peerreview.MyAssignment.Infrastructure.Repositories
                 }
             
             }
+            scope.Complete();
             return true;
         }
         public List<dtoCoreviewerList> GetCoReviewerList(int UserId) {

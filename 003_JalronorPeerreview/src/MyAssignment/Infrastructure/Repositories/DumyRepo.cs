@@ -3,6 +3,7 @@ using Jalronor.Peerreview.MyAssignment.Infrastructure.Interface;
 using Jalronor.PeerReview.Assignmen.Infrastructure.DataBase.Configuration;
 using Microsoft.Data.SqlClient;
 using System.Data;
+using System.Transactions;
 namespace Jalronor.Peerreview.MyAssignment.Infrastructure.Repositories
 {
     public class DumyRepo : interface1
@@ -10,6 +11,8 @@ namespace Jalronor.Peerreview.MyAssignment.Infrastructure.Repositories
         private string Connection = Configuration.connection;
         public bool AddmanulScriptDetails(DummyAPIDto dtoDetails)
         {
+            // The authors, review rows, attachments and details are written together or not at all
+            using var scope = new TransactionScope();
             string ManualscriptId = dtoDetails.ManuscriptId;
             foreach (var authors in dtoDetails.Author)
             {
@@ -59,6 +62,7 @@ namespace Jalronor.Peerreview.MyAssignment.Infrastructure.Repositories
                     try
                     {
                         cmd.ExecuteNonQuery();
+                        scope.Complete();
                         return true;
                     }
                     catch (Exception ex)

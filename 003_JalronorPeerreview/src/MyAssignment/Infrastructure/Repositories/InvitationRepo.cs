@@ -3,6 +3,7 @@ using Jalronor.PeerReview.Assignment.Domain.Model;
 using Jalronor.Peerreview.MyAssignment.Infrastructure.Interface;
 using Microsoft.Data.SqlClient;
 using System.Data;
+using System.Transactions;
 using Jalronor.Peerreview.MyAssignment.Utilities.Utilities;
 
 namespace Jalronor.Peerreview.MyAssignment.Infrastructure.Repositories
@@ -16,6 +17,7 @@ namespace Jalronor.Peerreview.MyAssignment.Infrastructure.Repositories
 
         public bool AddInvitations(List<InvitationDto> invi)
         {
+            using var scope = new TransactionScope();
             foreach(var r in invi)
             {
                 if (!InserInvtitations(r))
@@ -23,6 +25,7 @@ namespace Jalronor.Peerreview.MyAssignment.Infrastructure.Repositories
                     return false;
                 }
             }
+            scope.Complete();
             return true;
         }
         public MatadataDTO GetMatadata(string manuscriptId, int userId)
