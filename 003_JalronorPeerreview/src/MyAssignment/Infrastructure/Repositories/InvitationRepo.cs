@@ -341,7 +341,7 @@ namespace Jalronor.Peerreview.MyAssignment.Infrastructure.Repositories
                 catch (Exception ex)
                 {
                     Console.WriteLine(ex.Message);
-                    return list;
+                    throw;
                 }
             }
         }
@@ -459,7 +459,7 @@ namespace Jalronor.Peerreview.MyAssignment.Infrastructure.Repositories
                     catch (Exception ex)
                     {
                         Console.WriteLine("Error: " + ex.Message);
-                        return null;
+                        throw;
                     }
                 }
             }
