@@ -5,6 +5,7 @@ using System.Text;
 using System.Text.Json;
 using Jalronor.PeerReview.Assignmen.Infrastructure.DataBase.Configuration;
 using Jalronor.PeerReview.Assignment.Domain.Model;
+using Microsoft.Data.SqlClient;
 
 namespace Jalronor.PeerReview.Assignment.Tests
 {
@@ -90,6 +91,30 @@ namespace Jalronor.PeerReview.Assignment.Tests
             var metadata = await client.GetFromJsonAsync<MatadataDTO>($"api/Invitation/getManuscriptMatadata?manuscript=M1&userId={userId}");
             Assert.Equal(new[] { "a.txt", "b.pdf" }, metadata.FileNames);
             Assert.Equal(("10", "30", "4", "Ed", "{}"), (metadata.DueDateDiff, metadata.EstimatedDays, metadata.TimeInReview, metadata.EditorName, metadata.Payload));
+        }
+
+        [Fact]
+        public async Task MetadataPayloadKeepsTheQuotesOfItsValuesWhetherEscapedOnceOrTwice()
+        {
+            int userId = ApiFactory.NewUserId();
+            await ApiFactory.Insert(client, userId, ApiFactory.Invitation(userId, "M1", "InReview"));
+            var quotesAsBackslashQuote = new JsonSerializerOptions { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
+            string once = JsonSerializer.Serialize("""{"title":"A \"quoted\" title"}""", quotesAsBackslashQuote);
+            foreach (string payload in new[] { once, JsonSerializer.Serialize(once[1..^1], quotesAsBackslashQuote) })
+            {
+                // The UCC side fills the payload in
+                using (var connection = new SqlConnection(Configuration.connection))
+                {
+                    connection.Open();
+                    var insert = new SqlCommand("INSERT INTO InputApiDetails (ManuscriptId, UserId, Payload) VALUES (@ManuscriptId, @UserId, @Payload)", connection);
+                    insert.Parameters.AddWithValue("@ManuscriptId", "M1");
+                    insert.Parameters.AddWithValue("@UserId", userId);
+                    insert.Parameters.AddWithValue("@Payload", "{\"payload\":" + payload + "}");
+                    insert.ExecuteNonQuery();
+                }
+                var metadata = await client.GetFromJsonAsync<MatadataDTO>($"api/Invitation/getManuscriptMatadata?manuscript=M1&userId={userId}");
+                Assert.Equal("A \"quoted\" title", JsonDocument.Parse(metadata.Payload).RootElement.GetProperty("payload").GetProperty("title").GetString());
+            }
         }
 
         [Fact]

@@ -89,8 +89,9 @@ namespace Jalronor.Peerreview.MyAssignment.Applications.Service
                 // Get the payload string
                 string payloadString = jsonObject["payload"].ToString();
 
-                // Clean up the payload string
-                payloadString = payloadString.Replace("\\r\\n", "").Replace("\\\"", "\"");
+                // A payload escaped twice still holds its quotes as \": unescape it once more, as the JSON string it is
+                if (payloadString.TrimStart().StartsWith("{\\"))
+                    payloadString = JsonConvert.DeserializeObject<string>("\"" + payloadString + "\"");
 
                 // Parse the cleaned payload string
                 JObject payloadObject = JObject.Parse(payloadString);
