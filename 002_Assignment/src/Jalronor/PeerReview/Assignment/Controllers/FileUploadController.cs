@@ -103,6 +103,8 @@ namespace Jalronor.PeerReview.Assignment.Controllers
                 //Getting in files invitation details in preview json file
                 var jsonFile = $"{userId}_{manuscriptId}.json";
                 var jsonFilePath = Path.Combine(tempFolder, jsonFile);
+                if (!SafePath.IsInside(tempFolder, jsonFilePath))
+                    return BadRequest("Invalid manuscript ID.");
 
                 var invitationDto = new List<InvitationDto>();
                 invitationDto = _invi.GetInvitation("InReview", userId);
@@ -114,6 +116,8 @@ namespace Jalronor.PeerReview.Assignment.Controllers
                 // Zip the temp folder
                 var zipName = $"{userId}_{manuscriptId}.zip";
                 string zipPath = Path.Combine(BasePath, zipName);   // UCC API saved zip path
+                if (!SafePath.IsInside(BasePath, zipPath))
+                    return BadRequest("Invalid manuscript ID.");
                 if (System.IO.File.Exists(zipPath))
                 {
                     System.IO.File.Delete(zipPath);
@@ -180,7 +184,7 @@ namespace Jalronor.PeerReview.Assignment.Controllers
             var zipFileName = $"{manuscriptId}_files.zip";
             var zipPath = Path.Combine(folderPath, zipFileName);
 
-            if (!System.IO.File.Exists(zipPath))
+            if (!SafePath.IsInside(BasePath, zipPath) || !System.IO.File.Exists(zipPath))
                 return NotFound("Combined ZIP file not found.");
 
            
@@ -209,7 +213,7 @@ namespace Jalronor.PeerReview.Assignment.Controllers
         {
             string filePath = Path.GetFullPath(Path.Combine(BasePath, userId.ToString(), manuscriptId, fileName));
 
-            if (!System.IO.File.Exists(filePath))
+            if (!SafePath.IsInside(BasePath, filePath) || !System.IO.File.Exists(filePath))
                 return NotFound("File not found.");
 
             return PhysicalFile(filePath, "application/octet-stream", fileName);
@@ -226,7 +230,7 @@ namespace Jalronor.PeerReview.Assignment.Controllers
             string folderPath = Path.Combine(BasePath, userId.ToString(), manuscriptId);
             string filePath = Path.Combine(folderPath, fileName);
 
-            if (System.IO.File.Exists(filePath))
+            if (SafePath.IsInside(BasePath, filePath) && System.IO.File.Exists(filePath))
             {
                 System.IO.File.Delete(filePath);
                 return Ok(new { Success = true, Message = "File deleted successfully." });

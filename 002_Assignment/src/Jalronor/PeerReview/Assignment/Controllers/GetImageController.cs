@@ -13,6 +13,8 @@ namespace Jalronor.PeerReview.Assignment.Controllers
             var basePath = Configuration.Path;
             
                 var folderPath = Path.Combine(basePath, manualsscripId);
+                if (!SafePath.IsInside(basePath, folderPath))
+                    return NotFound("Image not found.");
 
                 string[] Imagefile = Directory.GetFiles(folderPath);
 

@@ -187,6 +187,8 @@ namespace Jalronor.PeerReview.Assignment.Controllers
                 logger.LogToFile("Creating JSON file...", LogFilePath);
                 string jsonFileName = $"{userId}_{manuscriptId}.json";
                 string jsonPath = Path.Combine(WIPFolder, jsonFileName);
+                if (!SafePath.IsInside(WIPFolder, jsonPath))
+                    return BadRequest("Invalid manuscript ID.");
 
                 // Fetch merged data
                 List<InvitationDto> MergeData = new List<InvitationDto>();
@@ -199,6 +201,8 @@ namespace Jalronor.PeerReview.Assignment.Controllers
                 // 3️⃣ Create ZIP of WIP folder
                 string zipFileName = $"{userId}_{manuscriptId}.zip";
                 string zipPath = Path.Combine(tempFolder, "Input", zipFileName);
+                if (!SafePath.IsInside(tempFolder, zipPath))
+                    return BadRequest("Invalid manuscript ID.");
 
                 if (System.IO.File.Exists(zipPath))
                     System.IO.File.Delete(zipPath);
