@@ -152,6 +152,10 @@ namespace Jalronor.PeerReview.Assignment.Tests
             var response = await client.GetAsync($"api/GetImage/GetImage?manualsscripId={id}");
             Assert.Equal("image/jpeg", response.Content.Headers.ContentType.MediaType);
             Assert.Equal(image, await response.Content.ReadAsByteArrayAsync());
+
+            var missing = await client.GetAsync($"api/GetImage/GetImage?manualsscripId={id}-none");
+            Assert.Equal(HttpStatusCode.NotFound, missing.StatusCode);
+            Assert.Equal("Image not found.", await missing.Content.ReadAsStringAsync());
         }
     }
 }

@@ -16,9 +16,9 @@ namespace Jalronor.PeerReview.Assignment.Controllers
                 if (!SafePath.IsInside(basePath, folderPath))
                     return NotFound("Image not found.");
 
-                string[] Imagefile = Directory.GetFiles(folderPath);
+                string[] Imagefile = Directory.Exists(folderPath) ? Directory.GetFiles(folderPath) : new string[0];
 
-                var firstFileName = Path.GetFileName(Imagefile[0]);
+                var firstFileName = Imagefile.Length > 0 ? Path.GetFileName(Imagefile[0]) : string.Empty;
             
 
             try
@@ -28,7 +28,8 @@ namespace Jalronor.PeerReview.Assignment.Controllers
                     return NotFound("Image not found.");
 
                 var imageBytes = System.IO.File.ReadAllBytes(path);
-                return File(imageBytes, "image/jpeg");
+                new Microsoft.AspNetCore.StaticFiles.FileExtensionContentTypeProvider().TryGetContentType(path, out var contentType);
+                return File(imageBytes, contentType ?? "image/jpeg");
             }
             catch (Exception ex)
             {
