@@ -66,7 +66,7 @@ namespace Jalronor.PeerReview.Assignment.Tests
         }
 
         [Fact]
-        public async Task FileUploadControllerUnpacksAnUploadedZip()
+        public async Task FileUploadControllerUnpacksAnUploadedZipThatListFilesOffersForDownload()
         {
             int userId = ApiFactory.NewUserId();
             await ApiFactory.Insert(client, userId, ApiFactory.Invitation(userId, "M1", "InReview"));
@@ -75,6 +75,11 @@ namespace Jalronor.PeerReview.Assignment.Tests
             Assert.Equal(HttpStatusCode.OK, response.StatusCode);
             Assert.StartsWith("UCC-", body.GetProperty("referenceId").GetString());
             Assert.Equal(new[] { $"{userId}_M1.json", "one.txt", "two.txt" }, Entries(body.GetProperty("combinedZip").GetString()));
+
+            var listed = await client.GetFromJsonAsync<JsonElement>($"api/FileUploadController/listFiles?userId={userId}&manuscriptId=M1");
+            Assert.Equal($"{userId}_M1.zip", listed.GetProperty("fileName").GetString());
+            var downloaded = new ZipArchive(new MemoryStream(await client.GetByteArrayAsync(listed.GetProperty("downloadUrl").GetString())));
+            Assert.Equal(new[] { $"{userId}_M1.json", "one.txt", "two.txt" }, downloaded.Entries.Select(e => e.FullName).OrderBy(n => n));
         }
 
         [Fact]
@@ -115,18 +120,6 @@ namespace Jalronor.PeerReview.Assignment.Tests
                 var metadata = await client.GetFromJsonAsync<MatadataDTO>($"api/Invitation/getManuscriptMatadata?manuscript=M1&userId={userId}");
                 Assert.Equal("A \"quoted\" title", JsonDocument.Parse(metadata.Payload).RootElement.GetProperty("payload").GetProperty("title").GetString());
             }
-        }
-
-        [Fact]
-        public async Task ListedFileDownloadsByItsUrl()
-        {
-            int userId = ApiFactory.NewUserId();
-            string folder = Directory.CreateDirectory(Path.Combine(Configuration.FilePath, userId.ToString(), "M1")).FullName;
-            File.WriteAllText(Path.Combine(folder, "M1_files.zip"), "zip bytes");
-
-            var listed = await client.GetFromJsonAsync<JsonElement>($"api/FileUploadController/listFiles?userId={userId}&manuscriptId=M1");
-            Assert.Equal("M1_files.zip", listed.GetProperty("fileName").GetString());
-            Assert.Equal("zip bytes", await client.GetStringAsync(listed.GetProperty("downloadUrl").GetString()));
         }
 
         [Fact]

@@ -115,9 +115,10 @@ namespace Jalronor.PeerReview.Assignment.Controllers
                 );
                 // Zip the temp folder
                 var zipName = $"{userId}_{manuscriptId}.zip";
-                string zipPath = Path.Combine(BasePath, zipName);   // UCC API saved zip path
+                string zipPath = Path.Combine(BasePath, userId.ToString(), manuscriptId, zipName);   // UCC API saved zip path, in the user's manuscript folder that listFiles reads
                 if (!SafePath.IsInside(BasePath, zipPath))
                     return BadRequest("Invalid manuscript ID.");
+                Directory.CreateDirectory(Path.GetDirectoryName(zipPath));
                 if (System.IO.File.Exists(zipPath))
                 {
                     System.IO.File.Delete(zipPath);
@@ -181,7 +182,7 @@ namespace Jalronor.PeerReview.Assignment.Controllers
             if (!Directory.Exists(folderPath))
                 return NotFound("User folder not found.");
 
-            var zipFileName = $"{manuscriptId}_files.zip";
+            var zipFileName = $"{userId}_{manuscriptId}.zip";
             var zipPath = Path.Combine(folderPath, zipFileName);
 
             if (!SafePath.IsInside(BasePath, zipPath) || !System.IO.File.Exists(zipPath))
