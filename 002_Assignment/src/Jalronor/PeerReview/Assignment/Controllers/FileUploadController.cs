@@ -29,7 +29,7 @@ namespace Jalronor.PeerReview.Assignment.Controllers
         /// <param name="filePath"></param>
         public static void ExtractAllzips(string WipFolder, string filePath)
         {
-            string[] AllFiles = Directory.GetFiles(WipFolder, "*.zip", SearchOption.TopDirectoryOnly);
+            string[] AllFiles = Directory.GetFiles(WipFolder, "*.zip", new EnumerationOptions { MatchCasing = MatchCasing.CaseInsensitive, AttributesToSkip = 0 });
             foreach (string str in AllFiles)
             {
                 System.IO.Compression.ZipFile.ExtractToDirectory(str, WipFolder);
@@ -93,7 +93,7 @@ namespace Jalronor.PeerReview.Assignment.Controllers
                     }
 
                     // Extract zips if it is a zip
-                    if (Path.GetExtension(filePath) == ".zip")
+                    if (string.Equals(Path.GetExtension(filePath), ".zip", StringComparison.OrdinalIgnoreCase))
                     {
                         ExtractAllzips(tempFolder, filePath);
                     }

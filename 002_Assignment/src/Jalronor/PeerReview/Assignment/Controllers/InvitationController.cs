@@ -170,7 +170,7 @@ namespace Jalronor.PeerReview.Assignment.Controllers
                     logger.LogToFile("File saved: " + filePath, LogFilePath);
 
                     // Extract if ZIP
-                    if (Path.GetExtension(filePath) == ".zip")
+                    if (string.Equals(Path.GetExtension(filePath), ".zip", StringComparison.OrdinalIgnoreCase))
                     {
                         ExtractAllFiles(filePath, WIPFolder);
                         logger.LogToFile("ZIP extracted: " + filePath, LogFilePath);
