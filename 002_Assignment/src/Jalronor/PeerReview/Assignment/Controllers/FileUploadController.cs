@@ -141,7 +141,7 @@ namespace Jalronor.PeerReview.Assignment.Controllers
 
                 // Upload to UCC API
                 
-                var ucc = new UCCConnect(new HttpClient());
+                var ucc = new UCCConnect(UCCConnect.SharedClient);
                 var resultopk = await ucc.UploadFileAsync(zipPath, userId.ToString(), Configuration.ENV);
                 var json = resultopk;
                 var responseObj = System.Text.Json.JsonSerializer.Deserialize<UploadResponseDto>(json);

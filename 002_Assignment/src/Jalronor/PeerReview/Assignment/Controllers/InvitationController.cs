@@ -226,8 +226,7 @@ namespace Jalronor.PeerReview.Assignment.Controllers
                     return StatusCode(503, "Exception occurred");
 
                 // 5️⃣ Upload ZIP to external API
-                var httpClient = new HttpClient();
-                var apiHelper = new UCCConnect(httpClient);
+                var apiHelper = new UCCConnect(UCCConnect.SharedClient);
                 string UploadApiResult =  await apiHelper.UploadFileAsync(zipPath, userId.ToString(), Jalronor.PeerReview.Assignmen.Infrastructure.DataBase.Configuration.Configuration.ENV);
                 string response = UploadApiResult;
 

@@ -6,6 +6,9 @@ namespace Jalronor.PeerReview.Assignment.Middleware.ProcessAPI
     {
         private readonly HttpClient _httpClient;
 
+        /// <summary>One client for all uploads, so that each request does not open sockets of its own.</summary>
+        public static readonly HttpClient SharedClient = new HttpClient();
+
         public UCCConnect(HttpClient httpClient)
         {
             _httpClient = httpClient;
