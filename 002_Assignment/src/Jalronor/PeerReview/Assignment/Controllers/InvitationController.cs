@@ -133,6 +133,7 @@ namespace Jalronor.PeerReview.Assignment.Controllers
             Directory.CreateDirectory(WIPFolder);
 
             List<string> uploadedFileNames = new List<string>();
+            bool uploaded = false;
 
             try
             {
@@ -242,6 +243,7 @@ namespace Jalronor.PeerReview.Assignment.Controllers
                     uploadResult.Message
                 );
                 logger.LogToFile($"UploadAttachedFiles successful for UserId {userId}, ReferenceNo {uploadResult.ReferenceNumber}", LogFilePath);
+                uploaded = true;
                 return Ok(new
                 {
                     success = true,
@@ -267,10 +269,11 @@ namespace Jalronor.PeerReview.Assignment.Controllers
             finally
             {
                 logger.LogToFile("UploadAttachedFiles completed.", LogFilePath);
-                // Delete the working folder safely
-                if (Directory.Exists(WIPFolder))
+                // Delete the working folder safely; the temporary folder too when nothing was uploaded
+                string leftover = uploaded ? WIPFolder : tempFolder;
+                if (Directory.Exists(leftover))
                 {
-                    Directory.Delete(WIPFolder, true);
+                    Directory.Delete(leftover, true);
                 }
             }
         }
