@@ -7,6 +7,8 @@ namespace Jalronor.PeerReview.Assignment.Controllers
     [Route("api/[controller]")]
     public class GetImageController : ControllerBase
     {
+        private static readonly Microsoft.AspNetCore.StaticFiles.FileExtensionContentTypeProvider ContentTypes = new Microsoft.AspNetCore.StaticFiles.FileExtensionContentTypeProvider();
+
         [HttpGet("GetImage")]
         public IActionResult GetImage(string manualsscripId)
         {
@@ -28,7 +30,7 @@ namespace Jalronor.PeerReview.Assignment.Controllers
                     return NotFound("Image not found.");
 
                 var imageBytes = System.IO.File.ReadAllBytes(path);
-                new Microsoft.AspNetCore.StaticFiles.FileExtensionContentTypeProvider().TryGetContentType(path, out var contentType);
+                ContentTypes.TryGetContentType(path, out var contentType);
                 return File(imageBytes, contentType ?? "image/jpeg");
             }
             catch (Exception ex)
