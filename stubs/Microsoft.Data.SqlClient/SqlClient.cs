@@ -34,19 +34,24 @@ namespace Microsoft.Data.SqlClient
             if (ambient == null)
                 Create();
             else
+            {
+                string id = ambient.TransactionInformation.LocalIdentifier;
+                SharedTransaction shared;
                 lock (Enlisted)
+                    Enlisted.TryGetValue(id, out shared);
+                if (shared == null)
                 {
-                    string id = ambient.TransactionInformation.LocalIdentifier;
-                    if (!Enlisted.TryGetValue(id, out var shared))
-                    {
-                        Create();
-                        shared = Enlisted[id] = new SharedTransaction(id, Inner, Inner.BeginTransaction());
-                        ambient.EnlistVolatile(shared, EnlistmentOptions.None);
-                    }
-                    else
-                        Inner.Dispose();
-                    (Inner, Transaction) = (shared.Connection, shared.Transaction);
+                    // Waits for SQLite's write lock outside Enlisted, which a scope holding that lock needs to go on.
+                    Create();
+                    shared = new SharedTransaction(id, Inner, Inner.BeginTransaction());
+                    lock (Enlisted)
+                        Enlisted[id] = shared;
+                    ambient.EnlistVolatile(shared, EnlistmentOptions.None);
                 }
+                else
+                    Inner.Dispose();
+                (Inner, Transaction) = (shared.Connection, shared.Transaction);
+            }
         }
 
         private void Create()
