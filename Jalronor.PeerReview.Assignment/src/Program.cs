@@ -21,7 +21,7 @@ builder.Services.AddCors(options =>
     });
 });
 builder.Services.AddScoped<IDemoService,Services>();
-builder.Services.AddScoped<interface1,DumyRepo>();
+builder.Services.AddScoped<IDemoRepo,DumyRepo>();
 builder.Services.AddScoped<IinvitationRepo, InvitationRepo>();
 builder.Services.AddScoped<Iinvitations, invitationServices>();
 builder.Services.AddScoped<ICoReviewer, CoReviewerRepo>(); 

@@ -6,9 +6,9 @@ namespace Jalronor.Peerreview.MyAssignment.Applications.Service
 {
     public class Services : IDemoService
     {
-        public readonly interface1 _demo;
+        public readonly IDemoRepo _demo;
 
-        public Services(interface1 demo) 
+        public Services(IDemoRepo demo) 
         {
             _demo = demo;
         }

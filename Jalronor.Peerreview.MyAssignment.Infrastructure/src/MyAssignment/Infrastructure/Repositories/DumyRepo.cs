@@ -6,7 +6,7 @@ using System.Data;
 using System.Transactions;
 namespace Jalronor.Peerreview.MyAssignment.Infrastructure.Repositories
 {
-    public class DumyRepo : interface1
+    public class DumyRepo : IDemoRepo
     {
         private string Connection = Configuration.connection;
         public bool AddmanulScriptDetails(DummyAPIDto dtoDetails)

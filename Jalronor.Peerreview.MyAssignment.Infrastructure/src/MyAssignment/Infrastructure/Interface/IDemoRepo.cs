@@ -2,7 +2,7 @@ using Jalronor.PeerReview.Assignment.Domain.Model;
 
 namespace Jalronor.Peerreview.MyAssignment.Infrastructure.Interface
 {
-    public interface interface1
+    public interface IDemoRepo
     {
         ManuscriptDto GetManuscriptData(string manuscriptId, int UserId);
         bool AddmanulScriptDetails(DummyAPIDto dtoDetails);
