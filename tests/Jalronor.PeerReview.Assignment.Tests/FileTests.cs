@@ -140,7 +140,7 @@ namespace Jalronor.PeerReview.Assignment.Tests
         {
             string id = "IMG-" + ApiFactory.NewUserId();
             byte[] image = { 0xFF, 0xD8, 0xFF, 0xE0, 1, 2, 3 };
-            File.WriteAllBytes(Path.Combine(Directory.CreateDirectory(Path.Combine(Configuration.Path, id)).FullName, "cover.jpg"), image);
+            File.WriteAllBytes(Path.Combine(Directory.CreateDirectory(Path.Combine(Configuration.ImagePath, id)).FullName, "cover.jpg"), image);
 
             var response = await client.GetAsync($"api/GetImage/GetImage?manualsscripId={id}");
             Assert.Equal("image/jpeg", response.Content.Headers.ContentType.MediaType);

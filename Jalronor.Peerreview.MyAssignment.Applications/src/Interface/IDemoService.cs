@@ -4,7 +4,7 @@ namespace Jalronor.Peerreview.MyAssignment.Applications.Interface
 {
     public interface IDemoService
     {
-        bool AddmanulScriptDetails(DummyAPIDto dtoDetails);
+        bool AddManualscriptDetails(DummyAPIDto dtoDetails);
 
         ManuscriptDto GetManuscriptData(string manuscriptId,int UserId);
     }

@@ -13,9 +13,9 @@ namespace Jalronor.Peerreview.MyAssignment.Applications.Service
             _demo = demo;
         }
 
-        public  bool AddmanulScriptDetails(DummyAPIDto dtoDetails)
+        public  bool AddManualscriptDetails(DummyAPIDto dtoDetails)
         {
-           return _demo.AddmanulScriptDetails(dtoDetails);
+           return _demo.AddManualscriptDetails(dtoDetails);
 
         }
 

@@ -6,10 +6,10 @@ namespace Jalronor.Peerreview.MyAssignment.Infrastructure.Interface
     public interface IinvitationRepo
     {
         bool AddInvitations(List<InvitationDto> invi);
-        bool InserInvtitations(InvitationDto Dto);
+        bool InsertInvitation(InvitationDto Dto);
         List<InvitationDto> GetInvitation(string status, int UserId);
         List<InvitationDto> GetInvitationByManuscriptId(string status, int UserId, string ManuscriptId);
-        List<InvitationDto> SortData(string column, string order, string staus, int UserId);
+        List<InvitationDto> SortData(string column, string order, string status, int UserId);
         bool InsertSuggestCollegue(suggestcollegue Dto);
         Dictionary<string, int> GetStatusCounts(int UserId);
         bool InsertCalenderData(calender dto);

@@ -9,14 +9,14 @@ namespace Jalronor.Peerreview.MyAssignment.Infrastructure.Repositories
     public class DumyRepo : IDemoRepo
     {
         private string Connection = Configuration.connection;
-        public bool AddmanulScriptDetails(DummyAPIDto dtoDetails)
+        public bool AddManualscriptDetails(DummyAPIDto dtoDetails)
         {
             // The authors, review rows, attachments and details are written together or not at all
             using var scope = new TransactionScope();
             string ManualscriptId = dtoDetails.ManuscriptId;
             foreach (var authors in dtoDetails.Author)
             {
-                if (!AddManualscriptAuhtor(authors, ManualscriptId, dtoDetails.UserId)) { 
+                if (!AddManualscriptAuthor(authors, ManualscriptId, dtoDetails.UserId)) { 
                     return false;
                 }
 
@@ -75,7 +75,7 @@ namespace Jalronor.Peerreview.MyAssignment.Infrastructure.Repositories
             }
           
         }
-        public bool AddManualscriptAuhtor(DtoAuthors Authors,string ManualscriptId,int UserId) {
+        public bool AddManualscriptAuthor(DtoAuthors Authors,string ManualscriptId,int UserId) {
             using (var Con = new SqlConnection(Connection))
             {
                 Con.Open();

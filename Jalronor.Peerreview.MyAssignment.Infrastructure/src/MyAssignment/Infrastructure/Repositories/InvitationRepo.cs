@@ -20,7 +20,7 @@ namespace Jalronor.Peerreview.MyAssignment.Infrastructure.Repositories
             using var scope = new TransactionScope();
             foreach(var r in invi)
             {
-                if (!InserInvtitations(r))
+                if (!InsertInvitation(r))
                 {
                     return false;
                 }
@@ -78,7 +78,7 @@ namespace Jalronor.Peerreview.MyAssignment.Infrastructure.Repositories
             return result;
         }
 
-        public bool InserInvtitations(InvitationDto Dto)
+        public bool InsertInvitation(InvitationDto Dto)
         {
             Logs Logs = new Logs();
             using (var conn = new SqlConnection(connection))
@@ -130,7 +130,7 @@ namespace Jalronor.Peerreview.MyAssignment.Infrastructure.Repositories
                     }
                     catch (Exception ex)
                     {
-                        Logs.LogToFile($"Error in InserInvtitations: {ex.Message}", LogFilePath);
+                        Logs.LogToFile($"Error in InsertInvitation: {ex.Message}", LogFilePath);
                         return false;
                     }
                 }

@@ -16,7 +16,7 @@ namespace Jalronor.PeerReview.Assignment.Controllers
         }
 
         [HttpGet("GetCoReviewer")]
-        public IActionResult GetCorevieweR()
+        public IActionResult GetCoReviewer()
         {
             var result = _coreview.GetCoReviewer();
             return Ok(result);

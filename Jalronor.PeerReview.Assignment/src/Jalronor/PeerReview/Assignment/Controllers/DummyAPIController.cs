@@ -18,7 +18,7 @@ namespace Jalronor.PeerReview.Assignment.Controllers
 
         [HttpPost("DummyAPI")]
         public IActionResult AddDummy(DummyAPIDto DTo) {
-            var add = _demo.AddmanulScriptDetails(DTo);
+            var add = _demo.AddManualscriptDetails(DTo);
             if (add) {
                 return Ok(true);
             }

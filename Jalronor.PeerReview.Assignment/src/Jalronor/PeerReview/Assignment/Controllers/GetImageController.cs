@@ -12,7 +12,7 @@ namespace Jalronor.PeerReview.Assignment.Controllers
         [HttpGet("GetImage")]
         public IActionResult GetImage(string manualsscripId)
         {
-            var basePath = Configuration.Path;
+            var basePath = Configuration.ImagePath;
             
                 var folderPath = Path.Combine(basePath, manualsscripId);
                 if (!SafePath.IsInside(basePath, folderPath))

@@ -280,7 +280,7 @@ namespace Jalronor.PeerReview.Assignment.Controllers
 
 
         [HttpGet("GetInvitations")]
-        public IActionResult GetManualscript(string status, int UserId)
+        public IActionResult GetInvitations(string status, int UserId)
         {
 
             List<InvitationDto> invi = new List<InvitationDto>();
@@ -308,8 +308,8 @@ namespace Jalronor.PeerReview.Assignment.Controllers
         [HttpGet("GetNumberOfStatus")]
         public IActionResult GetStatusNumber(int UserId)
         {
-            Dictionary<string, int> calender = _invi.GetStatusCounts(UserId);
-            return Ok(calender);
+            Dictionary<string, int> statusCounts = _invi.GetStatusCounts(UserId);
+            return Ok(statusCounts);
         }
 
         [HttpPost("InsertCalenderUnvailableDates")]
