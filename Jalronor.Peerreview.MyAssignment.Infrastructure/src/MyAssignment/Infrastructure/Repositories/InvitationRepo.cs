@@ -89,9 +89,9 @@ namespace Jalronor.Peerreview.MyAssignment.Infrastructure.Repositories
                     cmd.CommandType = CommandType.StoredProcedure;
                     cmd.Parameters.AddWithValue("@Title", Dto.Title ?? (object)DBNull.Value);
                     cmd.Parameters.AddWithValue("@UserId", Dto.UserId);
-                    cmd.Parameters.AddWithValue("@DueDate", string.IsNullOrWhiteSpace(Dto.DueDate) ? (object)DBNull.Value : Convert.ToDateTime(Dto.DueDate));
+                    cmd.Parameters.AddWithValue("@DueDate", string.IsNullOrWhiteSpace(Dto.DueDate) ? DBNull.Value : Convert.ToDateTime(Dto.DueDate));
                     cmd.Parameters.AddWithValue("@ManuscriptId", Dto.ManuscriptId ?? (object)DBNull.Value);
-                    cmd.Parameters.AddWithValue("@InviteDate", string.IsNullOrWhiteSpace(Dto.InviteDate) ? (object)DBNull.Value : Convert.ToDateTime(Dto.InviteDate));
+                    cmd.Parameters.AddWithValue("@InviteDate", string.IsNullOrWhiteSpace(Dto.InviteDate) ? DBNull.Value : Convert.ToDateTime(Dto.InviteDate));
                     cmd.Parameters.AddWithValue("@SubmissionType", Dto.SubmissionType ?? (object)DBNull.Value);
                     cmd.Parameters.AddWithValue("@EditorName", Dto.EditorName ?? (object)DBNull.Value);
                     cmd.Parameters.AddWithValue("@Journal", Dto.Journal ?? (object)DBNull.Value);
@@ -110,10 +110,10 @@ namespace Jalronor.Peerreview.MyAssignment.Infrastructure.Repositories
                     cmd.Parameters.AddWithValue("@MailImage", Dto.MailImage ?? (object)DBNull.Value);
                     cmd.Parameters.AddWithValue("@IproofUrl", Dto.IproofUrl ?? (object)DBNull.Value);
 
-                    cmd.Parameters.AddWithValue("@AcceptedDate", string.IsNullOrWhiteSpace(Dto.AcceptedDate) ? (object)DBNull.Value : Convert.ToDateTime(Dto.AcceptedDate));
-                    cmd.Parameters.AddWithValue("@CompletedDate", string.IsNullOrWhiteSpace(Dto.CompletedDate) ? (object)DBNull.Value : Convert.ToDateTime(Dto.CompletedDate));
-                    cmd.Parameters.AddWithValue("@Submission", string.IsNullOrWhiteSpace(Dto.Submission) ? (object)DBNull.Value : Convert.ToDateTime(Dto.Submission));
-                    cmd.Parameters.AddWithValue("@declineDate", string.IsNullOrWhiteSpace(Dto.declineDate) ? (object)DBNull.Value : Convert.ToDateTime(Dto.declineDate));
+                    cmd.Parameters.AddWithValue("@AcceptedDate", string.IsNullOrWhiteSpace(Dto.AcceptedDate) ? DBNull.Value : Convert.ToDateTime(Dto.AcceptedDate));
+                    cmd.Parameters.AddWithValue("@CompletedDate", string.IsNullOrWhiteSpace(Dto.CompletedDate) ? DBNull.Value : Convert.ToDateTime(Dto.CompletedDate));
+                    cmd.Parameters.AddWithValue("@Submission", string.IsNullOrWhiteSpace(Dto.Submission) ? DBNull.Value : Convert.ToDateTime(Dto.Submission));
+                    cmd.Parameters.AddWithValue("@declineDate", string.IsNullOrWhiteSpace(Dto.declineDate) ? DBNull.Value : Convert.ToDateTime(Dto.declineDate));
                     cmd.Parameters.AddWithValue("@Status", Dto.Status);
                     cmd.Parameters.AddWithValue("@Acronym", Dto.Acronym);
                     cmd.Parameters.AddWithValue("@EditorNote", Dto.EditorNote);
@@ -413,7 +413,7 @@ namespace Jalronor.Peerreview.MyAssignment.Infrastructure.Repositories
                 using (var cmd = new SqlCommand("spInsertCalenderData", conn))
                 {
                     cmd.CommandType = CommandType.StoredProcedure;
-                    cmd.Parameters.AddWithValue("@UserId", (object?)dto.userId ?? DBNull.Value);
+                    cmd.Parameters.AddWithValue("@UserId", dto.userId);
                     cmd.Parameters.AddWithValue("@EmailId", dto.EmailId ?? (object)DBNull.Value);
                     cmd.Parameters.AddWithValue("@UnavailableDates", dto.UnavailableDates ?? (object)DBNull.Value);
                     try

@@ -106,8 +106,7 @@ namespace Jalronor.PeerReview.Assignment.Controllers
                 if (!SafePath.IsInside(tempFolder, jsonFilePath))
                     return BadRequest("Invalid manuscript ID.");
 
-                var invitationDto = new List<InvitationDto>();
-                invitationDto = _invi.GetInvitation("InReview", userId);
+                var invitationDto = _invi.GetInvitation("InReview", userId);
 
                 await System.IO.File.WriteAllTextAsync(
                     jsonFilePath,
@@ -142,11 +141,9 @@ namespace Jalronor.PeerReview.Assignment.Controllers
                 // Upload to UCC API
                 
                 var ucc = new UCCConnect(UCCConnect.SharedClient);
-                var resultopk = await ucc.UploadFileAsync(zipPath, userId.ToString(), Configuration.ENV);
-                var json = resultopk;
+                var json = await ucc.UploadFileAsync(zipPath, userId.ToString(), Configuration.ENV);
                 var responseObj = System.Text.Json.JsonSerializer.Deserialize<UploadResponseDto>(json);
-                var ucclog= new InvitationRepo();
-                ucclog.InsertInputApiDetails(responseObj.ReferenceNumber, manuscriptId, userId, responseObj.Message);
+                invite.InsertInputApiDetails(responseObj.ReferenceNumber, manuscriptId, userId, responseObj.Message);
 
                 return Ok(new
                 {

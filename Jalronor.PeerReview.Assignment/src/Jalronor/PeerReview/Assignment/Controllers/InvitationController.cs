@@ -192,8 +192,7 @@ namespace Jalronor.PeerReview.Assignment.Controllers
                     return BadRequest("Invalid manuscript ID.");
 
                 // Fetch merged data
-                List<InvitationDto> MergeData = new List<InvitationDto>();
-                MergeData = _invi.GetInvitationByManuscriptId("InReview", userId, manuscriptId);
+                List<InvitationDto> MergeData = _invi.GetInvitationByManuscriptId("InReview", userId, manuscriptId);
 
                 // Write to JSON file
                 await System.IO.File.WriteAllTextAsync(jsonPath, JsonSerializer.Serialize(MergeData, new JsonSerializerOptions { WriteIndented = true }));
@@ -228,15 +227,13 @@ namespace Jalronor.PeerReview.Assignment.Controllers
 
                 // 5️⃣ Upload ZIP to external API
                 var apiHelper = new UCCConnect(UCCConnect.SharedClient);
-                string UploadApiResult =  await apiHelper.UploadFileAsync(zipPath, userId.ToString(), Jalronor.PeerReview.Assignmen.Infrastructure.DataBase.Configuration.Configuration.ENV);
-                string response = UploadApiResult;
+                string response = await apiHelper.UploadFileAsync(zipPath, userId.ToString(), Jalronor.PeerReview.Assignmen.Infrastructure.DataBase.Configuration.Configuration.ENV);
 
                 logger.LogToFile("Upload response received: " + response, LogFilePath);
 
                 var uploadResult = JsonSerializer.Deserialize<UploadResponseDto>(response);
 
-                var apilog = new Jalronor.Peerreview.MyAssignment.Infrastructure.Repositories.InvitationRepo();
-                apilog.InsertInputApiDetails(
+                repo.InsertInputApiDetails(
                     uploadResult.ReferenceNumber,
                     manuscriptId,
                     userId,
@@ -283,8 +280,7 @@ namespace Jalronor.PeerReview.Assignment.Controllers
         public IActionResult GetInvitations(string status, int UserId)
         {
 
-            List<InvitationDto> invi = new List<InvitationDto>();
-            invi = _invi.GetInvitation(status, UserId);
+            List<InvitationDto> invi = _invi.GetInvitation(status, UserId);
             return Ok(invi);
         }
 
@@ -332,8 +328,7 @@ namespace Jalronor.PeerReview.Assignment.Controllers
         [HttpGet("UpcomingDeadlines")]
         public IActionResult GetUpcomingDeadlines(int UserId)
         {
-            List<InvitationDto> deadlines = new List<InvitationDto>();
-            deadlines = _invi.GetUpcomingDeadline(UserId);
+            List<InvitationDto> deadlines = _invi.GetUpcomingDeadline(UserId);
             return Ok(deadlines);
         }
 
@@ -346,8 +341,7 @@ namespace Jalronor.PeerReview.Assignment.Controllers
         [HttpGet("GetManuscriptIdList")]
         public IActionResult ManuscriptIdList(int UserId)
         {
-            List<string> ManuscriptIdList = new List<string>();
-            ManuscriptIdList = _invi.GetManuscriptId(UserId);
+            List<string> ManuscriptIdList = _invi.GetManuscriptId(UserId);
             return Ok(ManuscriptIdList);
         }
         [HttpDelete("DeleteManuscriptIdData")]
