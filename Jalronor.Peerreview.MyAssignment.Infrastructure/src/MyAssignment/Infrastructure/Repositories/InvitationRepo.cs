@@ -602,7 +602,7 @@ namespace Jalronor.Peerreview.MyAssignment.Infrastructure.Repositories
                 using (SqlCommand command = new SqlCommand("spGetManuscriptIdData", conn))
                 {
                    
-                    command.CommandType = CommandType.StoredProcedure;  // ✅ Explicitly define it as a Stored Procedure
+                    command.CommandType = CommandType.StoredProcedure;  // Explicitly define it as a Stored Procedure
 
                     
                     command.Parameters.AddWithValue("@UserId", UserId);

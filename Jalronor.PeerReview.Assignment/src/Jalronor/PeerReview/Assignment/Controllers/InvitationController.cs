@@ -139,7 +139,7 @@ namespace Jalronor.PeerReview.Assignment.Controllers
             {
                 logger.LogToFile("Saving uploaded files started", LogFilePath);
 
-                // 1️⃣ Save individual uploaded files
+                // Save individual uploaded files
                 foreach (var file in files)
                 {
                     logger.LogToFile("Processing file: " + file.FileName, LogFilePath);
@@ -184,7 +184,7 @@ namespace Jalronor.PeerReview.Assignment.Controllers
                     uploadedFileNames.Add(Path.GetFileName(filePath));
                 }
 
-                // 2️⃣ Create JSON merged file
+                // Create JSON merged file
                 logger.LogToFile("Creating JSON file...", LogFilePath);
                 string jsonFileName = $"{userId}_{manuscriptId}.json";
                 string jsonPath = Path.Combine(WIPFolder, jsonFileName);
@@ -198,7 +198,7 @@ namespace Jalronor.PeerReview.Assignment.Controllers
                 await System.IO.File.WriteAllTextAsync(jsonPath, JsonSerializer.Serialize(MergeData, new JsonSerializerOptions { WriteIndented = true }));
                 logger.LogToFile("JSON file created: " + jsonPath, LogFilePath);
 
-                // 3️⃣ Create ZIP of WIP folder
+                // Create ZIP of WIP folder
                 string zipFileName = $"{userId}_{manuscriptId}.zip";
                 string zipPath = Path.Combine(tempFolder, "Input", zipFileName);
                 if (!SafePath.IsInside(tempFolder, zipPath))
@@ -213,7 +213,7 @@ namespace Jalronor.PeerReview.Assignment.Controllers
                 ZipFile.CreateFromDirectory(WIPFolder, zipPath);
                 logger.LogToFile("ZIP file created: " + zipPath, LogFilePath);
 
-                // 4️⃣ Update DB
+                // Update DB
                 string uploadedFileNamesString = string.Join(";", uploadedFileNames);
                 var repo = new Jalronor.Peerreview.MyAssignment.Infrastructure.Repositories.InvitationRepo();
                 int DbResult = await repo.InsertOrUpdateFilesAsync(userId, manuscriptId, uploadedFileNamesString);
@@ -225,7 +225,7 @@ namespace Jalronor.PeerReview.Assignment.Controllers
                 else if (DbResult == -1)
                     return StatusCode(503, "Exception occurred");
 
-                // 5️⃣ Upload ZIP to external API
+                // Upload ZIP to external API
                 var apiHelper = new UCCConnect(UCCConnect.SharedClient);
                 string response = await apiHelper.UploadFileAsync(zipPath, userId.ToString(), Jalronor.PeerReview.Assignmen.Infrastructure.DataBase.Configuration.Configuration.ENV);
 
